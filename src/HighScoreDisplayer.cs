@@ -1,0 +1,76 @@
+using UnityEngine;
+using UnityEngine.UI;
+using System.Text;
+
+public class HighScoreDisplayer : MonoBehaviour
+{
+    public Text scoreText;
+    public Text playerNameText;
+    public GameObject gameLogic;
+
+    private GameLogic manager;
+    private int scoreBeingDisplayed;
+    private string namesBeingDisplayed;
+    private string nameToDisplay;
+
+    private long scoreToDisplay;
+
+
+    // for updating name
+    int indexToUpdate;
+    StringBuilder sb;
+    // Start is called before the first frame update
+    void Start()
+    {
+        manager = gameLogic.GetComponent<GameLogic>();
+        Score fin = manager.getNamesAndScore();
+        // The separator means this string is never empty, so the "------" branch below is never
+        // taken.
+        nameToDisplay = fin.name_player1 + "_" + fin.name_player2;
+        scoreToDisplay = fin.score;
+
+        if(nameToDisplay.Length==0) {
+            nameToDisplay = "------";
+            namesBeingDisplayed = nameToDisplay;
+            playerNameText.text = nameToDisplay;
+        } else {
+            
+            // namesBeingDisplayed starts out null, and concatenating with null gives just the
+            // "A"s, so this yields one "A" per character.
+            for (int i = 0; i < nameToDisplay.Length; i++)
+            {
+                namesBeingDisplayed = namesBeingDisplayed + "A";
+            }
+            sb = new StringBuilder(namesBeingDisplayed);
+            indexToUpdate = 0;
+        }
+
+        scoreBeingDisplayed = 0;
+    }
+
+    void FixedUpdate()
+    {
+        // Counts up by 1 per physics tick, so a large score takes a long time to reach its final
+        // value. The int counter is compared against a long total.
+        if(scoreBeingDisplayed<scoreToDisplay) {
+            scoreBeingDisplayed += 1;
+            scoreText.text = scoreBeingDisplayed.ToString();
+        }
+
+        if(!(namesBeingDisplayed == nameToDisplay))
+        {
+            // Raises the current character by one code point until it matches, then moves to the
+            // next position. The "_" and any character below 'A' are never reached by counting up.
+            if(!(namesBeingDisplayed[indexToUpdate] == nameToDisplay[indexToUpdate])){
+
+                char incChar = (char)(namesBeingDisplayed[indexToUpdate] + (char)1.0);
+                sb[indexToUpdate] = incChar;
+                namesBeingDisplayed = sb.ToString();
+                playerNameText.text = namesBeingDisplayed;
+            } else {
+                
+                indexToUpdate += 1;
+            }            
+        }
+    }
+}

@@ -1,0 +1,26 @@
+using UnityEngine;
+using System;
+
+public class HostClientPrep : MonoBehaviour
+{
+    public bool waitingForConnection;
+    private float timeWaiting;
+    public float timeOutConstraint = .25f;
+
+    void Update()
+    {
+        // Once the wait reaches timeOutConstraint, the flag is cleared and an exception is thrown
+        // out of Update. timeWaiting is never reset, so the throw repeats on every later frame.
+        if(waitingForConnection) {
+            timeWaiting += Time.deltaTime;
+        }
+        if(timeWaiting >= timeOutConstraint) {
+            waitingForConnection = false;
+            throw new OperationCanceledException("The request has timed out.");
+        }
+    }
+
+    public void setWaitingForConnection() {
+        waitingForConnection = true;
+    }
+}
