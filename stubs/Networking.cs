@@ -41,8 +41,8 @@ namespace UnityEngine.Networking
     public class NetworkClient
     {
         public static bool active;
-        public string serverIp { get; private set; }
-        public int serverPort { get; private set; }
+        public string serverIp;
+        public int serverPort;
 
         public void Connect(string serverIp, int serverPort)
         {
