@@ -9,13 +9,14 @@ public class HostClientPrep : MonoBehaviour
 
     void Update()
     {
-        // Once the wait reaches timeOutConstraint, the flag is cleared and an exception is thrown
-        // out of Update. timeWaiting is never reset, so the throw repeats on every later frame.
+        // Once the wait reaches timeOutConstraint, the flag is cleared, the wait is reset and an
+        // exception is thrown out of Update.
         if(waitingForConnection) {
             timeWaiting += Time.deltaTime;
         }
         if(timeWaiting >= timeOutConstraint) {
             waitingForConnection = false;
+            timeWaiting = 0;
             throw new OperationCanceledException("The request has timed out.");
         }
     }

@@ -76,8 +76,8 @@ public class MyNetworkManager : NetworkBehaviour
     }
 
     public bool isHostExists() {
-        // Returns true when no host has been set.
-        return (_host == null);
+        // Returns true when a host has been set.
+        return (_host != null);
     }
 
     void SetupClient(NetworkClient client)
