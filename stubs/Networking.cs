@@ -4,13 +4,10 @@ using UnityEngine.Networking;
 
 namespace UnityEngine
 {
-    /// <summary>The legacy server: it records what it was started with.</summary>
+    /// <summary>The legacy server: the stand-in opens nothing, so starting it does nothing.</summary>
     public static class Network
     {
         public static string incomingPassword;
-        public static int maxConnections;
-        public static int listenPort;
-        public static bool useNat;
 
         /// <summary>The stand-in opens nothing to the outside, so it never has a public address.</summary>
         public static bool HavePublicAddress()
@@ -20,9 +17,6 @@ namespace UnityEngine
 
         public static void InitializeServer(int connections, int listenPort, bool useNat)
         {
-            maxConnections = connections;
-            Network.listenPort = listenPort;
-            Network.useNat = useNat;
         }
     }
 }

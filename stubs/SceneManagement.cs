@@ -1,7 +1,6 @@
 // Stand-in for Unity's scene manager here, not the engine: a load unloads the live objects that are
 // not kept and tells sceneLoaded, whose listener builds the scene's objects.
 using System;
-using System.Linq;
 
 namespace UnityEngine.SceneManagement
 {

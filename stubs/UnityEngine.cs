@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine here, not the engine: the classes that the game's scripts, the
 // example and the tests call, with a small frame loop (Engine.Run) that plays the engine's part.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -247,7 +246,8 @@ namespace UnityEngine
 
         public static void Run(float seconds)
         {
-            for (int i = 0; i < Math.Round(seconds / Step); i++)
+            var count = Math.Round(seconds / Step);
+            for (int i = 0; i < count; i++)
             {
                 var components = Object.FindObjectsOfType<Component>();
                 Each(components, "Start", c => started.Add(c));
