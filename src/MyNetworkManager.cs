@@ -26,7 +26,6 @@ public class MyNetworkManager : NetworkBehaviour
     public void Start_AsHost()
     {    
         LaunchServer();
-        NetworkManager.singleton.StartServer();
 
         // StartHost runs a server with a local client. The value goes into a local variable that
         // hides the myClient field.
@@ -82,6 +81,8 @@ public class MyNetworkManager : NetworkBehaviour
 
     void SetupClient(NetworkClient client)
     {
-        client.Connect(client.serverIp, client.serverPort);
+        // StartHost and StartClient hand back a client that is already connecting.
+        if (!NetworkClient.active)
+            client.Connect(client.serverIp, client.serverPort);
     }
 }

@@ -1,5 +1,7 @@
 // Stand-in for Unity's networking here, not the engine: it keeps the flags and the address and port
-// a client connects to; nothing leaves the machine.
+// a client connects to; nothing leaves the machine. A server's port is listened on once, and a client
+// connects once.
+using System;
 using UnityEngine.Networking;
 
 namespace UnityEngine
@@ -40,6 +42,10 @@ namespace UnityEngine.Networking
 
         public void Connect(string serverIp, int serverPort)
         {
+            if (this.serverIp != null)
+            {
+                throw new InvalidOperationException("The client is already connecting.");
+            }
             this.serverIp = serverIp;
             this.serverPort = serverPort;
             active = true;
@@ -58,16 +64,16 @@ namespace UnityEngine.Networking
             singleton = this;
         }
 
+        /// <summary>False when a server is listening on the port already.</summary>
         public bool StartServer()
         {
-            return NetworkServer.active = true;
+            return !NetworkServer.active && (NetworkServer.active = true);
         }
 
-        /// <summary>A server with a local client.</summary>
+        /// <summary>A server with a local client, or null when the server can't start.</summary>
         public NetworkClient StartHost()
         {
-            StartServer();
-            return StartClient();
+            return StartServer() ? StartClient() : null;
         }
 
         public NetworkClient StartClient()
