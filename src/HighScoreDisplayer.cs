@@ -36,10 +36,11 @@ public class HighScoreDisplayer : MonoBehaviour
         } else {
             
             // namesBeingDisplayed starts out null, and concatenating with null gives just the
-            // "A"s, so this yields one "A" per character.
+            // "A"s, so this yields one "A" per character, or the character itself where it is below
+            // 'A' and counting up would never reach it.
             for (int i = 0; i < nameToDisplay.Length; i++)
             {
-                namesBeingDisplayed = namesBeingDisplayed + "A";
+                namesBeingDisplayed = namesBeingDisplayed + (nameToDisplay[i] < 'A' ? nameToDisplay[i] : 'A');
             }
             sb = new StringBuilder(namesBeingDisplayed);
             indexToUpdate = 0;
@@ -60,7 +61,7 @@ public class HighScoreDisplayer : MonoBehaviour
         if(!(namesBeingDisplayed == nameToDisplay))
         {
             // Raises the current character by one code point until it matches, then moves to the
-            // next position. The "_" and any character below 'A' are never reached by counting up.
+            // next position.
             if(!(namesBeingDisplayed[indexToUpdate] == nameToDisplay[indexToUpdate])){
 
                 char incChar = (char)(namesBeingDisplayed[indexToUpdate] + (char)1.0);

@@ -34,6 +34,15 @@ public class ScreenAndNetworkTests
         Assert.Equal(("2", "ABAA"), (display.scoreText.text, display.playerNameText.text));
         Engine.Run(2);
         Assert.Equal(("3", "AB_C"), (display.scoreText.text, display.playerNameText.text));
+
+        // A character below 'A' is not counted up to through the whole character range.
+        logic.setNamesAndScore("R2", "D2");
+        var digits = new GameObject("High Score").AddComponent<HighScoreDisplayer>();
+        digits.scoreText = display.scoreText;
+        digits.playerNameText = new GameObject("Name Text").AddComponent<Text>();
+        digits.gameLogic = logic.gameObject;
+        Engine.Run(2);
+        Assert.Equal("R2_D2", digits.playerNameText.text);
     }
 
     [Fact]
