@@ -51,10 +51,11 @@ public class HighScoreDisplayer : MonoBehaviour
 
     void FixedUpdate()
     {
-        // Counts up by 1 per physics tick, so a large score takes a long time to reach its final
-        // value. The int counter is compared against a long total.
+        // Counts up by a tenth of what is left per physics tick, and by at least 1, so a large
+        // score reaches its final value in a few seconds. The int counter is compared against a
+        // long total.
         if(scoreBeingDisplayed<scoreToDisplay) {
-            scoreBeingDisplayed += 1;
+            scoreBeingDisplayed += (int)System.Math.Max(1, (scoreToDisplay - scoreBeingDisplayed) / 10);
             scoreText.text = scoreBeingDisplayed.ToString();
         }
 
