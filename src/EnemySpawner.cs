@@ -285,17 +285,17 @@ public class EnemySpawner : MonoBehaviour
 		// Screen x is random between the side margins, y is the top edge of the screen, and z is
 		// the near clip plane, which gives the depth used for the conversion to world space.
 		Vector3 location = mainCamera.ScreenToWorldPoint(new Vector3(UnityEngine.Random.Range(manager.offset_x, gameWindowWidth-manager.offset_x),gameWindowHeight,mainCamera.nearClipPlane));
-		Enemy bt = g.GetComponent<Enemy>();
+		Enemy enemy = g.GetComponent<Enemy>();
         // Sets the type on the prefab asset itself before cloning, so the copy inherits it; the
         // prefab keeps this type until the next spawn changes it.
-        bt.setAlienType(Enemy.AlienType.Pedo);
+        enemy.setAlienType(Enemy.AlienType.Pedo);
         g = Instantiate(g, location, Quaternion.identity);
     }
 
     private void spawnAlien(GameObject g, Enemy.AlienType alienType) {
 		Vector3 location = mainCamera.ScreenToWorldPoint(new Vector3(UnityEngine.Random.Range(manager.offset_x, gameWindowWidth-manager.offset_x),gameWindowHeight,mainCamera.nearClipPlane));
-		Enemy bt = g.GetComponent<Enemy>();
-        bt.setAlienType(alienType);
+		Enemy enemy = g.GetComponent<Enemy>();
+        enemy.setAlienType(alienType);
         g = Instantiate(g, location, Quaternion.identity);
     }
 
@@ -305,9 +305,9 @@ public class EnemySpawner : MonoBehaviour
         Debug.Log("Spawned Wall");
 		// The type and drop chance are written onto the prefab and then copied into the new
 		// instance.
-		Wall bt = g.GetComponent<Wall>();
-        bt.setWallType(wallType);
-        bt.setPickupProbability(dropPercentage);
+		Wall wall = g.GetComponent<Wall>();
+        wall.setWallType(wallType);
+        wall.setPickupProbability(dropPercentage);
         g = Instantiate(g, location, Quaternion.identity);
     }
 }
