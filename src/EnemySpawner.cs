@@ -289,14 +289,14 @@ public class EnemySpawner : MonoBehaviour
         // Sets the type on the prefab asset itself before cloning, so the copy inherits it; the
         // prefab keeps this type until the next spawn changes it.
         enemy.setAlienType(Enemy.AlienType.Pedo);
-        g = Instantiate(g, location, Quaternion.identity);
+        Instantiate(g, location, Quaternion.identity);
     }
 
     private void spawnAlien(GameObject g, Enemy.AlienType alienType) {
 		Vector3 location = mainCamera.ScreenToWorldPoint(new Vector3(UnityEngine.Random.Range(manager.offset_x, gameWindowWidth-manager.offset_x),gameWindowHeight,mainCamera.nearClipPlane));
 		Enemy enemy = g.GetComponent<Enemy>();
         enemy.setAlienType(alienType);
-        g = Instantiate(g, location, Quaternion.identity);
+        Instantiate(g, location, Quaternion.identity);
     }
 
     private void spawnWall(GameObject g, Wall.WallType wallType, float dropPercentage) {
@@ -308,6 +308,6 @@ public class EnemySpawner : MonoBehaviour
 		Wall wall = g.GetComponent<Wall>();
         wall.setWallType(wallType);
         wall.setPickupProbability(dropPercentage);
-        g = Instantiate(g, location, Quaternion.identity);
+        Instantiate(g, location, Quaternion.identity);
     }
 }
