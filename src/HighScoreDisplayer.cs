@@ -59,13 +59,13 @@ public class HighScoreDisplayer : MonoBehaviour
             scoreText.text = scoreBeingDisplayed.ToString();
         }
 
-        if(!(namesBeingDisplayed == nameToDisplay))
+        if(namesBeingDisplayed != nameToDisplay)
         {
             // Raises the current character by one code point until it matches, then moves to the
             // next position.
-            if(!(namesBeingDisplayed[indexToUpdate] == nameToDisplay[indexToUpdate])){
+            if(namesBeingDisplayed[indexToUpdate] != nameToDisplay[indexToUpdate]){
 
-                char incChar = (char)(namesBeingDisplayed[indexToUpdate] + (char)1.0);
+                char incChar = (char)(namesBeingDisplayed[indexToUpdate] + 1);
                 sb[indexToUpdate] = incChar;
                 namesBeingDisplayed = sb.ToString();
                 playerNameText.text = namesBeingDisplayed;
