@@ -67,7 +67,12 @@ namespace UnityEngine.Networking
         /// <summary>False when a server is listening on the port already.</summary>
         public bool StartServer()
         {
-            return !NetworkServer.active && (NetworkServer.active = true);
+            if (NetworkServer.active)
+            {
+                return false;
+            }
+            NetworkServer.active = true;
+            return true;
         }
 
         /// <summary>A server with a local client, or null when the server can't start.</summary>
