@@ -17,7 +17,7 @@ public class ScreenAndNetworkTests
     static string ActiveScene => SceneManager.GetActiveScene().name;
 
     [Fact]
-    public void HighScoreCountsUpOneAStepAndRollsInTheNames()
+    public void HighScoreCountsUpAndRollsInTheNames()
     {
         var logic = new GameObject("Game Logic").AddComponent<GameLogic>();
         Engine.Run(Engine.Step);
